@@ -200,6 +200,12 @@ public class GameManager : MonoBehaviour {
                 GUI.DrawTexture(new Rect(Screen.height * 0.299f, btnHealthY + btnHealthY * 1.8f, newBarWidth, btnHealthHeight - btnHealthHeight * 1.6f), clockFG);
                 GUI.DrawTexture(new Rect(Screen.height * 1.18f, btnHealthY + btnHealthY * 1.8f, newBarWidth, btnHealthHeight - btnHealthHeight * 1.6f), clockFG);
             }
+
+            if (GUI.Button(pauserect, string.Empty, guiSkin.customStyles[0]))
+            {
+                isPause = true;
+                Time.timeScale = 0;
+            }
         }
 
         
