@@ -17,15 +17,7 @@ public static class Scenes
     {
         var menu = new GameObject("Menu");
         menu.AddComponent<AudioSource>().clip = new AudioClip { name = "menu music" };
-        var script = menu.AddComponent<MainMenu>();
-        script.texTitle = Art("texTitle");
-        script.DialogueQuit = Art("DialogueQuit");
-        script.helpScreen = Art("helpScreen");
-        script.bg_wall = Art("bg_wall");
-        script.blackimage = Art("blackimage");
-        script.okTex = Art("okTex");
-        script.vrImage = Art("vrImage");
-        script.screenBg = Art("screenBg");
+        var script = Art(menu.AddComponent<MainMenu>());
         script.mySkin = Skin("", "", "", "", "play", "more games", "share", "music on", "music off", "sound on", "sound off",
             "yes", "no", "", "", "help close", "", "", "back");
     }
@@ -49,14 +41,7 @@ public static class Scenes
         var zombies = Make("Zombies", active: false);
         var gameObject = Make("GameManager");
         gameObject.AddComponent<AudioSource>().clip = new AudioClip { name = "game music" };
-        var manager = gameObject.AddComponent<GameManager>();
-        manager.pausebg = Art("pausebg");
-        manager.missionfailbg = Art("missionfailbg");
-        manager.crosshair = Art("crosshair");
-        manager.clockBG = Art("clockBG");
-        manager.clockFG = Art("clockFG");
-        manager.missionfailtext = Art("missionfailtext");
-        manager.reloadingtext = Art("reloadingtext");
+        var manager = Art(gameObject.AddComponent<GameManager>());
         manager.guiSkin = Skin("pause", "restart", "menu", "resume");
         manager.Joystick = joystick;
         manager.crossaim = Make("CrossAim");
@@ -131,7 +116,13 @@ public static class Scenes
         capsule.center = new Vector3(0, 1, 0);
     }
 
-    static Texture Art(string name) => new Texture { name = name };
+    // Fills every Texture field of a script with a blank placeholder named after the field.
+    static T Art<T>(T script)
+    {
+        foreach (var field in typeof(T).GetFields().Where(field => field.FieldType == typeof(Texture)))
+            field.SetValue(script, new Texture { name = field.Name });
+        return script;
+    }
     static AnimationClip Clip(string name) => new AnimationClip { name = name };
     static GUISkin Skin(params string[] styles) => new GUISkin { customStyles = styles.Select(style => new GUIStyle { name = style }).ToArray() };
 }

@@ -75,7 +75,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void ZombieBehindACollierDoesNotAttack()
+    public void ZombieBehindAColliderDoesNotAttack()
     {
         Do("wait 3.5");
         Block(1.5f);

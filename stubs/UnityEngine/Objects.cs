@@ -107,12 +107,11 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
         public static Camera main => Engine.Active().Where(o => o.tag == "MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
         public Ray ViewportPointToRay(Vector3 position)
         {
-            float half = MathF.Tan(fieldOfView * MathF.PI / 360);
+            float half = MathF.Tan(MathF.PI / 6); // a 60° vertical field of view
             var through = new Vector3((position.x - .5f) * 2 * half * Screen.width / Screen.height, (position.y - .5f) * 2 * half, 1);
             return new Ray(transform.position, transform.rotation * through);
         }
@@ -121,7 +120,8 @@ namespace UnityEngine
     /// <summary>Walks straight at its destination, with no mesh to path over.</summary>
     public class NavMeshAgent : Behaviour
     {
-        public float stoppingDistance, speed = 3.5f;
+        public float stoppingDistance;
+        const float speed = 3.5f;
         Vector3? destination;
 
         public void SetDestination(Vector3 target) => destination = target;
@@ -135,7 +135,7 @@ namespace UnityEngine
         }
     }
 
-    public enum PlayMode { StopSameLayer, StopAll }
+    public enum PlayMode { StopAll = 4 }
     public class AnimationClip : Object { }
     public class AnimationState { public int layer; }
 
