@@ -174,9 +174,11 @@ public class LevelTests : Play
     [InlineData(390, "scene1")]
     public void PauseDialogLoadsMenuOrRestarts(float x, string level)
     {
-        Do("wait 0.1", "click 40 40", $"click {x} 400");
+        Do("wait 0.1");
+        Engine.log.Clear();
+        Do("click 40 40", $"click {x} 400");
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal(1, Logged("load " + level) - (level == "scene1" ? 1 : 0));
+        Assert.Equal(1, Logged("load " + level));
         Assert.Equal(level, Application.loadedLevelName);
     }
 

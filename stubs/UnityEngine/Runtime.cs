@@ -144,8 +144,8 @@ namespace UnityEngine
             float[] from = origin.axes, way = new Ray(origin, direction).direction.axes;
             foreach (var collider in Engine.Active().SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled))
             {
-                float[] low = (collider.transform.position + collider.center - collider.extents).axes;
-                float[] high = (collider.transform.position + collider.center + collider.extents).axes;
+                Vector3 middle = collider.transform.position + collider.center;
+                float[] low = (middle - collider.extents).axes, high = (middle + collider.extents).axes;
                 if (Enumerable.Range(0, 3).All(i => from[i] >= low[i] && from[i] <= high[i])) continue;
                 float near = 0, far = maxDistance;
                 int face = -1;
