@@ -86,8 +86,7 @@ public static class Scenes
         zombie.AddComponent<AudioSource>();
         Body(zombie);
         var ai = zombie.AddComponent<SimpleAI>();
-        // Scene values: the 18/18 defaults leave no band to chase in.
-        ai.AttackDistance = 3;
+        // Scene value: sight reaches the zombie behind, 20 units off.
         ai.MoveDistance = 30;
         ai.moveAnim = Clip("move");
         ai.attackAnim = Clip("attack");

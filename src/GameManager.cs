@@ -96,8 +96,8 @@ public class GameManager : MonoBehaviour {
         zombies.SetActive(true);
         MAX_HEALTH = 1000;
 		currentHealth = 102;
-        GetComponent<AudioSource>().Play();
-        AudioListener.volume = 1.0f;
+        if (PlayerPrefs.GetString("MusicOn") != "False") GetComponent<AudioSource>().Play();
+        AudioListener.volume = PlayerPrefs.GetString("SoundOn") == "False" ? 0 : 1.0f;
 	}
 	
 	// Update is called once per frame
@@ -229,10 +229,9 @@ public class GameManager : MonoBehaviour {
             DrawPauseDialog();
 
         }
-        // Only a negative value ends the game, so health of exactly 0 does not. OnGUI runs several
-        // times per frame, so this block and the Invoke inside DrawGameOverTexture repeat on each
-        // call until the reload.
-        if (currentHealth < 0)
+        // Health of 0 or less ends the game. OnGUI runs several times per frame, so this block and
+        // the Invoke inside DrawGameOverTexture repeat on each call until the reload.
+        if (currentHealth <= 0)
         {
             print("GameOver");
 
@@ -265,8 +264,8 @@ public class GameManager : MonoBehaviour {
         GameObject.Find("polySurface25").GetComponent<MeshRenderer>().enabled = true;
         GameObject.Find("polySurface8").GetComponent<SkinnedMeshRenderer>().enabled = true;
         GameObject.Find("polySurface9").GetComponent<SkinnedMeshRenderer>().enabled = true;
-        GetComponent<AudioSource>().Play();
-        AudioListener.volume = 1.0f;
+        if (PlayerPrefs.GetString("MusicOn") != "False") GetComponent<AudioSource>().Play();
+        AudioListener.volume = PlayerPrefs.GetString("SoundOn") == "False" ? 0 : 1.0f;
     }
 
 	void DrawPauseDialog()

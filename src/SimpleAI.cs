@@ -24,7 +24,7 @@ public class SimpleAI : MonoBehaviour
     public AudioClip playergethit;
     public AudioClip deathsound;
 
-    public float AttackDistance = 18f;
+    public float AttackDistance = 3f;
     public float MoveDistance = 18f;
     public float SeeAngle = 45f;
     public float AttackAngle = 15f;
@@ -107,8 +107,9 @@ public class SimpleAI : MonoBehaviour
 
                 if (MyHit.collider.tag == "Player" && playanim == true)
                 {
-                    // Chasing needs MoveDistance above AttackDistance; with both at the default 18
-                    // this band is empty. At exactly AttackDistance neither branch runs.
+                    // The zombie chases between AttackDistance and MoveDistance and attacks within
+                    // AttackDistance, just beyond the agent's 2.8 stopping distance. At exactly
+                    // AttackDistance neither branch runs.
                     if (PlayerDistance > AttackDistance && PlayerDistance < MoveDistance)
                     {
                         MyTransform.rotation = Quaternion.Lerp(MyTransform.rotation, Quaternion.LookRotation(PlayerPosition - MyTransform.position), RotationSpeed * Time.deltaTime);
@@ -131,8 +132,7 @@ public class SimpleAI : MonoBehaviour
 						else
 						{
 							anim.Stop(idleAnim2.name);
-							// Runs every frame in range, so damage is 2 per frame: 120 per second
-							// at 60 fps.
+							// Runs every frame in range; damage is 2 per second at any frame rate.
 							attack();
 
                             if (GameManager.isPause)
@@ -166,7 +166,7 @@ public class SimpleAI : MonoBehaviour
     void attack() 
     {
         anim.Play(attackAnim.name, PlayMode.StopAll);
-        GameManager.MAX_HEALTH -= 2;
+        GameManager.MAX_HEALTH -= 2 * Time.deltaTime;
     }
 
     public void death()

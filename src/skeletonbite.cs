@@ -61,7 +61,7 @@ public class skeletonbite : MonoBehaviour
 
             if (hit.collider.tag == "Player")
           {
-            if (!stopvampireraycast)
+            if (!stopvampireraycast && playattackanim)
             {
 
                // The Slerp factor of deltaTime times 9 turns the enemy most of the way within a
@@ -72,9 +72,8 @@ public class skeletonbite : MonoBehaviour
             GetComponent<Animation>()[attackAnim.name].layer =4;
             GetComponent<Animation>().Play(attackAnim.name,PlayMode.StopAll);
 
-	        // Health drops by 2.5 every frame the player is hit, so the loss depends on frame
-	        // rate.
-	        GameManager.MAX_HEALTH -= 2.5f;
+	        // Health drops by 2.5 a second while the player is hit, at any frame rate.
+	        GameManager.MAX_HEALTH -= 2.5f * Time.deltaTime;
 
             }
             }

@@ -50,9 +50,9 @@ public class LevelTests : Play
         Assert.True(zombie.GetComponent<Animation>().IsPlaying("attack"));
         float health = GameManager.MAX_HEALTH;
         Engine.log.Clear();
-        Do("wait 0.02");
-        Assert.Equal(health - 2, GameManager.currentHealth);
-        Do("wait 3.5");
+        Do("wait 1");
+        Assert.Equal(health - 2, GameManager.currentHealth, .01);
+        Do("wait 2.5");
         Assert.InRange(Logged("play zombie hit at (0, 0, 2.8)"), 2, 3);
         Assert.InRange(Logged("play player hit at (0, 0, 2.8)"), 2, 3);
     }
@@ -66,12 +66,17 @@ public class LevelTests : Play
         Assert.Equal(180, vampire.transform.eulerAngles.y, 1);
         Assert.True(vampire.GetComponent<Animation>().IsPlaying("attack"));
         float health = GameManager.MAX_HEALTH;
-        Do("wait 0.02");
-        Assert.Equal(health - 2.5f, GameManager.MAX_HEALTH);
+        Do("wait 1");
+        Assert.Equal(health - 2.5f, GameManager.MAX_HEALTH, .01);
+        Do("click 40 40", "wait 0.02");
+        Assert.True(vampire.GetComponent<Animation>().IsPlaying("idle"));
+        Assert.False(vampire.GetComponent<Animation>().IsPlaying("attack"));
+        Do("click 880 400");
+        health = GameManager.MAX_HEALTH;
         Block(1.5f);
         Do("wait 0.02");
         Assert.True(vampire.GetComponent<Animation>().IsPlaying("roar"));
-        Assert.Equal(health - 2.5f, GameManager.MAX_HEALTH);
+        Assert.Equal(health, GameManager.MAX_HEALTH);
     }
 
     [Fact]
@@ -194,10 +199,10 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void HealthZeroAndEscapeRules()
+    public void HealthAndEscapeRulesForGameOver()
     {
         Do("wait 0.1");
-        GameManager.MAX_HEALTH = 0;
+        GameManager.MAX_HEALTH = 1;
         Do("wait 0.02");
         Assert.False(GameManager.GameOver);
         Assert.Empty(Drawn("texture missionfailtext"));
@@ -230,7 +235,7 @@ public class LevelTests : Play
         Assert.False(walk.myPlane2.activeSelf);
         Do("wait 0.1");
         Assert.True(walk.myPlane2.activeSelf && !walk.myPlane.activeSelf);
-        Do("look 0 0", "wait 0.02");
+        Do("look 0 0", "wait 0.05");
         Assert.False(walk.myPlane.activeSelf || walk.myPlane2.activeSelf);
         Do("look 45 0", "wait 0.02");
         Assert.True(walknstop.isMove);

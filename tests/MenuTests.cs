@@ -17,10 +17,13 @@ public class MenuTests : Play
     public void PlayShowsTheActivityIndicatorAndLoadsScene1()
     {
         Program.Start("MainMenu");
-        Do("wait 1", "click 1080 560");
+        Do("wait 1", "click 1196 80", "click 1068 80", "click 1080 560", "wait 0.02");
         Assert.Equal(1, Logged("activity indicator style Large"));
         Assert.Equal(1, Logged("activity indicator started"));
         Assert.Equal("scene1", Application.loadedLevelName);
+        // The level keeps the music and the sound switched off in the menu.
+        Assert.Equal(0, Logged("play game music"));
+        Assert.Equal(0, AudioListener.volume);
     }
 
     [Fact]
