@@ -93,10 +93,9 @@ public class SimpleAI : MonoBehaviour
             PlayerAngle = Vector3.Angle(PlayerDirection, MyTransform.forward);
 
             //Ray
-            Vector3 MyDir = (Player.transform.position) - transform.position;
             // Cast from .7 above the pivot; the zombie acts only when the first collider hit is
             // tagged "Player", so walls block sight.
-            if (Physics.Raycast(transform.position + new Vector3(0, .7f, 0), MyDir, out MyHit))
+            if (Physics.Raycast(transform.position + new Vector3(0, .7f, 0), PlayerDirection, out MyHit))
             {
                 //Calculate hit point
                 Vector3 i = MyHit.point - transform.position;

@@ -43,8 +43,7 @@ public class walknstop : MonoBehaviour {
 
                 if (Physics.Raycast(ray, out hit, 5))
                 {
-                    Vector3 fwd = cam.transform.position;
-                    Debug.DrawLine(fwd, hit.point, Color.blue);
+                    Debug.DrawLine(cam.transform.position, hit.point, Color.blue);
 
 
                     if (hit.collider.tag == "bridges")
