@@ -29,7 +29,7 @@ public class skeletonbite : MonoBehaviour
 
 
 	void Update () {
-		Vector3 fwd = player.transform.position - transform.position ; 
+		Vector3 playerDirection = player.transform.position - transform.position ; 
         
         if (GameManager.isPause|| GameManager.GameOver)
         {
@@ -50,14 +50,14 @@ public class skeletonbite : MonoBehaviour
 
         // The ray starts one unit up and reaches 3 units toward the player, so enemies only act at
         // close range.
-        if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), fwd, out hit, 3.0f))
+        if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), playerDirection, out hit, 3.0f))
         {
 
-    Vector3 reflect = hit.point - transform.position;
-            Vector3 refraction = Vector3.Reflect(reflect, hit.normal);
+    Vector3 incident = hit.point - transform.position;
+            Vector3 reflection = Vector3.Reflect(incident, hit.normal);
             
             Debug.DrawLine(transform.position, hit.point, Color.red);
-             Debug.DrawRay (hit.point, refraction, Color.green);
+             Debug.DrawRay (hit.point, reflection, Color.green);
 
             if (hit.collider.tag == "Player")
           {
