@@ -94,7 +94,7 @@ public class GameManager : MonoBehaviour {
         btnHealthXsec = (int)(Screen.height * 1.13);
         btnHealthYsec = (int)(Screen.height * 0.020);
         zombies.SetActive(true);
-        MAX_HEALTH = 1000;
+        MAX_HEALTH = INITIAL_HEALTH;
 		currentHealth = 102;
         if (PlayerPrefs.GetString("MusicOn") != "False") GetComponent<AudioSource>().Play();
         AudioListener.volume = PlayerPrefs.GetString("SoundOn") == "False" ? 0 : 1.0f;
@@ -187,7 +187,7 @@ public class GameManager : MonoBehaviour {
                 // For any other MAX_HEALTH, currentHealth is overwritten with MAX_HEALTH on every
                 // GUI call and scaled against 1000 instead.
                 currentHealth = MAX_HEALTH;
-                newBarWidth = (currentHealth / 1000) * btnHealthWidth / 1.23f;
+                newBarWidth = (currentHealth / INITIAL_HEALTH) * btnHealthWidth / 1.23f;
             }
 
             GUI.DrawTexture(new Rect(btnHealthX, btnHealthY, btnHealthWidth, btnHealthHeight), clockBG);
